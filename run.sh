@@ -36,8 +36,8 @@ mariadb -e "CREATE USER IF NOT EXISTS 'tercero'@'localhost' IDENTIFIED BY '$CLAV
             GRANT ALL ON Contabilidad.* TO 'tercero'@'localhost';"
 
 dotnet build stubs/SqlServer -c Release -o stubs/SqlServer/bin/publish -v q -nologo >/dev/null
-dotnet stubs/SqlServer/bin/publish/SqlServer.dll "$PUERTO" \
-    "Server=/run/mysqld/mysqld.sock;Protocol=Unix;User ID=tercero;Password=$CLAVE" &
+export TERCERO_MARIADB="Server=/run/mysqld/mysqld.sock;Protocol=Unix;User ID=tercero;Password=$CLAVE"
+dotnet stubs/SqlServer/bin/publish/SqlServer.dll "$PUERTO" "$TERCERO_MARIADB" &
 SUSTITUTO_PID=$!
 for _ in $(seq 30); do (echo >"/dev/tcp/127.0.0.1/$PUERTO") 2>/dev/null && break; sleep 1; done
 
