@@ -138,4 +138,206 @@ BEGIN
     END IF;
 END//
 
+-- ------------------------------------------------------------------ partners (clsTercero)
+CREATE TABLE IF NOT EXISTS PTV_TERCERO (
+    TER_ID                     INT AUTO_INCREMENT PRIMARY KEY,
+    TER_EMP_ID                 INT NOT NULL,
+    TER_TIPO_GENERO            VARCHAR(20),
+    TER_NOMBRE                 VARCHAR(150),
+    TER_APELLIDO               VARCHAR(150),
+    TER_RAZONSOCIAL            VARCHAR(250),
+    TER_ESTADO_CIVIL           VARCHAR(20),
+    TER_TIPO_CLIENTE           VARCHAR(20),
+    TER_TIPO_IDENTIFICACION    VARCHAR(20),
+    TER_IDENTIFICACION         VARCHAR(20),
+    TER_CELULAR                VARCHAR(20),
+    TER_TELEFONO               VARCHAR(20),
+    TER_CORREO                 VARCHAR(150),
+    TER_CONTRIBUYENTE_ESPECIAL INT NOT NULL DEFAULT 0,
+    TER_ESTADO                 INT,
+    TER_TIEMPO_ENTREGA         VARCHAR(50),
+    TER_CUPO_CREDITO           DECIMAL(18,2),
+    TER_ESTADO_CREDITO         INT,
+    TER_TIPO_PAGO              VARCHAR(20),
+    TER_DIAS_CREDITO           INT,
+    TER_USUARIO_CREA           VARCHAR(50),
+    TER_USUARIO_MODIFICA       VARCHAR(50)
+)//
+
+-- A partner's types (client, supplier 'PRO', contact...) per company, with its parent.
+CREATE TABLE IF NOT EXISTS PTV_TIPO_TERCERO (
+    TIT_ID               INT AUTO_INCREMENT PRIMARY KEY,
+    TER_ID               INT NOT NULL,
+    TIT_EMP_ID           INT,
+    TIT_TIPO_TERCERO     VARCHAR(20),
+    TIT_ID_PADRE         INT,
+    TIT_ESTADO           INT,
+    TIT_CUPO_CREDITO     DECIMAL(18,2),
+    TIT_ESTADO_CREDITO   INT,
+    TIT_DIAS_CREDITO     INT,
+    TIT_TIPO_PAGO        VARCHAR(20),
+    TIT_CODIGO_SAP       VARCHAR(50),
+    TIT_USUARIO_CREA     VARCHAR(50),
+    TIT_USUARIO_MODIFICA VARCHAR(50)
+)//
+
+-- A partner's ledger account (Contabilidad.CON_PLAN_CUENTAS) per company and partner type.
+CREATE TABLE IF NOT EXISTS PTV_TERCERO_CUENTA (
+    TCU_ID               INT AUTO_INCREMENT PRIMARY KEY,
+    TER_ID               INT NOT NULL,
+    TCU_EMP_ID           INT,
+    TCU_TIPO_TERCERO     VARCHAR(20),
+    PLC_ID               INT NOT NULL,
+    TCU_USUARIO_CREA     VARCHAR(50),
+    TCU_USUARIO_MODIFICA VARCHAR(50)
+)//
+
+-- One row per partner and type, with its first address as one text and its ledger account.
+CREATE OR REPLACE VIEW VW_PTV_TERCERO AS
+SELECT t.TER_EMP_ID, t.TER_ID, t.TER_IDENTIFICACION, t.TER_TIPO_IDENTIFICACION, t.TER_NOMBRE, t.TER_APELLIDO,
+       t.TER_RAZONSOCIAL, t.TER_TELEFONO, t.TER_CELULAR, t.TER_CORREO, t.TER_CONTRIBUYENTE_ESPECIAL,
+       t.TER_TIPO_CLIENTE, t.TER_ESTADO, t.TER_TIEMPO_ENTREGA, tt.TIT_TIPO_TERCERO,
+       (SELECT CONCAT_WS(' ', d.DIE_CALLE_PRINCIPAL, d.DIE_NUMERO, d.DIE_CALLE_INTERSECCION, d.DIE_CIUDAD)
+          FROM PTV_DIRECCION_TERCERO d
+         WHERE d.TER_ID = t.TER_ID AND d.DIE_EMP_ID = t.TER_EMP_ID
+         ORDER BY d.DIR_ID LIMIT 1) AS DIE_DIRECCION,
+       t.TER_DIAS_CREDITO, t.TER_CUPO_CREDITO, t.TER_ESTADO_CREDITO,
+       (SELECT c.PLC_ID FROM PTV_TERCERO_CUENTA c
+         WHERE c.TER_ID = t.TER_ID AND c.TCU_EMP_ID = t.TER_EMP_ID AND c.TCU_TIPO_TERCERO = tt.TIT_TIPO_TERCERO
+         ORDER BY c.TCU_ID LIMIT 1) AS PLC_ID
+  FROM PTV_TERCERO t
+  JOIN PTV_TIPO_TERCERO tt ON tt.TER_ID = t.TER_ID AND tt.TIT_EMP_ID = t.TER_EMP_ID//
+
+CREATE OR REPLACE PROCEDURE prc_ptv_mantenimiento_tercero (
+    IN varSentencia             VARCHAR(50),
+    IN intIdEmpresa             INT,
+    IN intIdTercero             INT,
+    IN intID                    INT,
+    IN varTipoGenero            VARCHAR(20),
+    IN varNombre                VARCHAR(150),
+    IN varApellido              VARCHAR(150),
+    IN varRazonSocial           VARCHAR(250),
+    IN varEstadoCivil           VARCHAR(20),
+    IN varTipoCliente           VARCHAR(20),
+    IN varTipoIdentificacion    VARCHAR(20),
+    IN varIdentificacion        VARCHAR(20),
+    IN varCelular               VARCHAR(20),
+    IN varTelefono              VARCHAR(20),
+    IN varCorreo                VARCHAR(150),
+    IN intContribuyenteEspecial INT,
+    IN intEstado                INT,
+    IN varUsuarioCrea           VARCHAR(50),
+    IN varUsuarioModifica       VARCHAR(50),
+    IN varTiempoEntrega         VARCHAR(50),
+    IN intIdPlanCuenta          INT,
+    IN decCupoCredito           DECIMAL(18,2),
+    IN intEstadoCredito         INT,
+    IN varTipoPago              VARCHAR(20),
+    IN intDiasCredito           INT,
+    IN intIdPadre               INT,
+    IN varTipoTercero           VARCHAR(20),
+    IN varValor                 VARCHAR(250),
+    IN varFiltro                VARCHAR(20))
+BEGIN
+    DECLARE intNuevo INT;
+    IF varSentencia = 'INSERT' THEN
+        INSERT INTO PTV_TERCERO (TER_EMP_ID, TER_TIPO_GENERO, TER_NOMBRE, TER_APELLIDO, TER_RAZONSOCIAL,
+                    TER_ESTADO_CIVIL, TER_TIPO_CLIENTE, TER_TIPO_IDENTIFICACION, TER_IDENTIFICACION, TER_CELULAR,
+                    TER_TELEFONO, TER_CORREO, TER_CONTRIBUYENTE_ESPECIAL, TER_ESTADO, TER_TIEMPO_ENTREGA,
+                    TER_CUPO_CREDITO, TER_ESTADO_CREDITO, TER_TIPO_PAGO, TER_DIAS_CREDITO, TER_USUARIO_CREA,
+                    TER_USUARIO_MODIFICA)
+        VALUES (intIdEmpresa, varTipoGenero, varNombre, varApellido, varRazonSocial, varEstadoCivil, varTipoCliente,
+                varTipoIdentificacion, varIdentificacion, varCelular, varTelefono, varCorreo,
+                IFNULL(intContribuyenteEspecial, 0), intEstado, varTiempoEntrega, decCupoCredito, intEstadoCredito,
+                varTipoPago, intDiasCredito, varUsuarioCrea, varUsuarioModifica);
+        SET intNuevo = LAST_INSERT_ID();
+        INSERT INTO PTV_TIPO_TERCERO (TER_ID, TIT_EMP_ID, TIT_TIPO_TERCERO, TIT_ID_PADRE, TIT_ESTADO, TIT_USUARIO_CREA)
+        VALUES (intNuevo, intIdEmpresa, varTipoTercero, intIdPadre, intEstado, varUsuarioCrea);
+        IF intIdPlanCuenta > 0 THEN
+            INSERT INTO PTV_TERCERO_CUENTA (TER_ID, TCU_EMP_ID, TCU_TIPO_TERCERO, PLC_ID, TCU_USUARIO_CREA)
+            VALUES (intNuevo, intIdEmpresa, varTipoTercero, intIdPlanCuenta, varUsuarioCrea);
+        END IF;
+        SELECT intNuevo AS TER_ID;
+    ELSEIF varSentencia = 'UPDATE' THEN
+        UPDATE PTV_TERCERO
+           SET TER_NOMBRE = varNombre, TER_APELLIDO = varApellido, TER_RAZONSOCIAL = varRazonSocial,
+               TER_TELEFONO = varTelefono, TER_CELULAR = varCelular, TER_CORREO = varCorreo,
+               TER_IDENTIFICACION = varIdentificacion, TER_TIPO_IDENTIFICACION = varTipoIdentificacion,
+               TER_TIPO_CLIENTE = varTipoCliente, TER_USUARIO_MODIFICA = varUsuarioModifica,
+               TER_CONTRIBUYENTE_ESPECIAL = IFNULL(intContribuyenteEspecial, 0), TER_ESTADO_CREDITO = intEstadoCredito,
+               TER_CUPO_CREDITO = decCupoCredito, TER_DIAS_CREDITO = intDiasCredito, TER_TIPO_PAGO = varTipoPago,
+               TER_TIEMPO_ENTREGA = varTiempoEntrega, TER_ESTADO = intEstado
+         WHERE TER_ID = intIdTercero AND TER_EMP_ID = intIdEmpresa;
+    ELSEIF varSentencia = 'SELECT_IDENTIFICACION' THEN
+        SELECT TER_EMP_ID, TER_ID, TER_IDENTIFICACION, TER_TIPO_IDENTIFICACION, TER_NOMBRE, TER_APELLIDO,
+               TER_RAZONSOCIAL, TER_TELEFONO, TER_CELULAR, TER_CORREO, TER_CONTRIBUYENTE_ESPECIAL,
+               TER_TIPO_CLIENTE, TER_ESTADO, TER_TIEMPO_ENTREGA, TIT_TIPO_TERCERO
+          FROM VW_PTV_TERCERO
+         WHERE TER_IDENTIFICACION = varIdentificacion AND TER_EMP_ID = intIdEmpresa
+         ORDER BY TER_ID;
+    ELSEIF varSentencia = 'INSERT CUENTA' THEN
+        INSERT INTO PTV_TERCERO_CUENTA (TER_ID, TCU_EMP_ID, TCU_TIPO_TERCERO, PLC_ID, TCU_USUARIO_CREA)
+        VALUES (intIdTercero, intIdEmpresa, varTipoTercero, intIdPlanCuenta, varUsuarioCrea);
+        SELECT LAST_INSERT_ID() AS TCU_ID;
+    ELSEIF varSentencia = 'UPDATE CUENTA' THEN
+        UPDATE PTV_TERCERO_CUENTA
+           SET PLC_ID = intIdPlanCuenta, TCU_USUARIO_MODIFICA = varUsuarioCrea
+         WHERE TER_ID = intIdTercero AND TCU_EMP_ID = intIdEmpresa AND TCU_TIPO_TERCERO = varTipoTercero;
+        SELECT ROW_COUNT() AS FILAS;
+    ELSEIF varSentencia IN ('SELECT_LIKE_IDENTIFICACION', 'SELECT_LIKE_NOMBRES', 'SELECT_LIKE_RAZON',
+                            'SELECT_BY_ID', 'SELECT_BY_ID_R') THEN
+        SELECT TER_EMP_ID, TER_ID, TER_IDENTIFICACION, TER_TIPO_IDENTIFICACION, TER_NOMBRE, TER_CELULAR,
+               TER_TELEFONO, TER_CORREO, TER_RAZONSOCIAL, TER_ESTADO, DIE_DIRECCION, TER_DIAS_CREDITO,
+               TER_CUPO_CREDITO, TER_ESTADO_CREDITO, PLC_ID
+          FROM VW_PTV_TERCERO
+         WHERE TIT_TIPO_TERCERO = varTipoTercero
+           AND CASE varSentencia
+                   WHEN 'SELECT_LIKE_IDENTIFICACION' THEN TER_IDENTIFICACION LIKE CONCAT('%', varValor, '%')
+                   WHEN 'SELECT_LIKE_NOMBRES' THEN CONCAT_WS(' ', TER_NOMBRE, TER_APELLIDO) LIKE CONCAT('%', varValor, '%')
+                   WHEN 'SELECT_LIKE_RAZON' THEN TER_RAZONSOCIAL LIKE CONCAT('%', varValor, '%')
+                   ELSE TER_ID = intID AND TER_EMP_ID = intIdEmpresa
+               END
+         ORDER BY TER_ID;
+    ELSEIF varSentencia = 'SELECT_FILTRO' THEN
+        SELECT TER_ID, TER_RAZONSOCIAL
+          FROM PTV_TERCERO
+         WHERE TER_RAZONSOCIAL LIKE CONCAT('%', varRazonSocial, '%')
+         ORDER BY TER_ID;
+    ELSEIF varSentencia = 'SELECT_CUENTA_CONTABLE' THEN
+        SELECT c.PLC_ID, p.PLC_DESCRIPCION
+          FROM PTV_TERCERO_CUENTA c
+          LEFT JOIN Contabilidad.CON_PLAN_CUENTAS p ON p.PLC_ID = c.PLC_ID
+         WHERE c.TER_ID = intIdTercero AND c.TCU_EMP_ID = intIdEmpresa AND c.TCU_TIPO_TERCERO = varTipoTercero
+         ORDER BY c.TCU_ID;
+    ELSEIF varSentencia = 'SELECT_REPORTE_TERCERO' THEN
+        -- An empty or NULL filter means any. varFiltro names the field that varValor is looked for
+        -- in: IDENTIFICACION, NOMBRES or RAZON.
+        SELECT TER_ID, TER_EMP_ID, TIT_TIPO_TERCERO, TER_TIPO_CLIENTE, TER_TIPO_IDENTIFICACION, TER_IDENTIFICACION,
+               TER_NOMBRE, TER_APELLIDO, TER_RAZONSOCIAL, TER_TELEFONO, TER_CELULAR, TER_CORREO, DIE_DIRECCION,
+               TER_ESTADO
+          FROM VW_PTV_TERCERO
+         WHERE (IFNULL(varTipoTercero, '') = '' OR TIT_TIPO_TERCERO = varTipoTercero)
+           AND (IFNULL(varTipoCliente, '') = '' OR TER_TIPO_CLIENTE = varTipoCliente)
+           AND (IFNULL(varTipoIdentificacion, '') = '' OR TER_TIPO_IDENTIFICACION = varTipoIdentificacion)
+           AND (IFNULL(varFiltro, '') = '' OR IFNULL(varValor, '') = ''
+                OR CASE varFiltro
+                       WHEN 'IDENTIFICACION' THEN TER_IDENTIFICACION
+                       WHEN 'NOMBRES' THEN CONCAT_WS(' ', TER_NOMBRE, TER_APELLIDO)
+                       WHEN 'RAZON' THEN TER_RAZONSOCIAL
+                   END LIKE CONCAT('%', varValor, '%'))
+         ORDER BY TER_ID;
+    ELSEIF varSentencia = 'SELECT_EMPRESAS_PRO' THEN
+        -- The supplier companies: partners of the supplier type, 'PRO'.
+        SELECT TER_ID, TER_EMP_ID, TER_IDENTIFICACION, TER_RAZONSOCIAL
+          FROM VW_PTV_TERCERO
+         WHERE TIT_TIPO_TERCERO = 'PRO'
+         ORDER BY TER_ID;
+    ELSEIF varSentencia = 'SELECT_UNICO' THEN
+        SELECT COUNT(*) AS TOTAL
+          FROM PTV_TERCERO
+         WHERE TER_EMP_ID = intIdEmpresa AND TER_TIPO_IDENTIFICACION = varTipoIdentificacion
+           AND TER_IDENTIFICACION = varIdentificacion;
+    END IF;
+END//
+
 DELIMITER ;

@@ -725,8 +725,8 @@ namespace TerceroLogica
         }//funMakeCuentaContable
 
         /// <summary>
-        /// Returns true only when the procedure's scalar is zero or less, and false when it is
-        /// positive. A null scalar converts to 0 and also gives true.
+        /// Returns true when the procedure's scalar (how many partners hold the identification) is
+        /// above zero, and false otherwise. A null scalar converts to 0 and gives false.
         /// </summary>
         public bool funExisteIdentificacion(SqlTransaction tran) 
         {
@@ -755,7 +755,7 @@ namespace TerceroLogica
                 //Ejecuto el  SQL
                 intRetorno = Convert.ToInt32(SqlData.Scalar(tran, strSP, parSqlParametros));
             }
-            if (intRetorno <= 0)
+            if (intRetorno > 0)
                 return true;
             else
                 return false;
