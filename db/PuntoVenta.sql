@@ -340,4 +340,61 @@ BEGIN
     END IF;
 END//
 
+-- ------------------------------------------------------------------ partner types (clsTipoTercero)
+CREATE OR REPLACE PROCEDURE prc_ptv_mantenimiento_tipo_tercero (
+    IN varSentencia       VARCHAR(50),
+    IN intIdTercero       INT,
+    IN intIdEmpresa       INT,
+    IN varTipoTercero     VARCHAR(20),
+    IN intIdPadre         INT,
+    IN intEstado          INT,
+    IN varUsuarioCrea     VARCHAR(50),
+    IN varUsuarioModifica VARCHAR(50),
+    IN varCodigoSAP       VARCHAR(50),
+    IN decCupoCredito     DECIMAL(18,2),
+    IN intEstadoCredito   INT,
+    IN intDiasCredito     INT,
+    IN varTipoPago        VARCHAR(20))
+BEGIN
+    IF varSentencia = 'INSERT' THEN
+        INSERT INTO PTV_TIPO_TERCERO (TER_ID, TIT_EMP_ID, TIT_TIPO_TERCERO, TIT_ID_PADRE, TIT_ESTADO, TIT_CODIGO_SAP,
+                    TIT_USUARIO_CREA, TIT_USUARIO_MODIFICA)
+        VALUES (intIdTercero, intIdEmpresa, varTipoTercero, intIdPadre, intEstado, varCodigoSAP, varUsuarioCrea,
+                varUsuarioModifica);
+        SELECT LAST_INSERT_ID() AS TIT_ID;
+    ELSEIF varSentencia = 'UPDATE PADRE' THEN
+        UPDATE PTV_TIPO_TERCERO
+           SET TIT_ESTADO = intEstado, TIT_USUARIO_MODIFICA = varUsuarioModifica
+         WHERE TIT_ID_PADRE = intIdPadre AND TIT_EMP_ID = intIdEmpresa AND TIT_TIPO_TERCERO = varTipoTercero;
+    ELSEIF varSentencia = 'UPDATE' THEN
+        UPDATE PTV_TIPO_TERCERO
+           SET TIT_CUPO_CREDITO = decCupoCredito, TIT_ESTADO_CREDITO = intEstadoCredito, TIT_DIAS_CREDITO = intDiasCredito,
+               TIT_TIPO_PAGO = varTipoPago, TIT_CODIGO_SAP = varCodigoSAP, TIT_USUARIO_MODIFICA = varUsuarioModifica
+         WHERE TER_ID = intIdTercero AND TIT_TIPO_TERCERO = varTipoTercero;
+    ELSEIF varSentencia = 'SELECT_UNO' THEN
+        SELECT TIT_TIPO_TERCERO, TIT_ID_PADRE, TIT_ESTADO
+          FROM PTV_TIPO_TERCERO
+         WHERE TER_ID = intIdTercero
+         ORDER BY TIT_ID;
+    ELSEIF varSentencia = 'SELECT_CODIGO_SAP' THEN
+        SELECT TER_ID, TIT_TIPO_TERCERO, TIT_ID_PADRE, TIT_ESTADO
+          FROM PTV_TIPO_TERCERO
+         WHERE TIT_CODIGO_SAP = varCodigoSAP
+         ORDER BY TIT_ID;
+    ELSEIF varSentencia = 'SELECT_BY_TIPO' THEN
+        SELECT TIT_TIPO_TERCERO, TIT_ID_PADRE, TIT_ESTADO, TIT_CUPO_CREDITO, TIT_ESTADO_CREDITO, TIT_TIPO_PAGO,
+               TIT_DIAS_CREDITO, TIT_CODIGO_SAP
+          FROM PTV_TIPO_TERCERO
+         WHERE TER_ID = intIdTercero AND TIT_TIPO_TERCERO = varTipoTercero
+         ORDER BY TIT_ID;
+    ELSEIF varSentencia = 'SELECT_BY_PADRE' THEN
+        SELECT t.TER_ID, tt.TIT_TIPO_TERCERO, tt.TIT_ID_PADRE, tt.TIT_ESTADO, t.TER_IDENTIFICACION,
+               t.TER_TIPO_IDENTIFICACION, t.TER_CELULAR, t.TER_CORREO, t.TER_RAZONSOCIAL
+          FROM PTV_TIPO_TERCERO tt
+          JOIN PTV_TERCERO t ON t.TER_ID = tt.TER_ID
+         WHERE tt.TIT_ID_PADRE = intIdPadre AND tt.TIT_EMP_ID = intIdEmpresa
+         ORDER BY tt.TIT_ID;
+    END IF;
+END//
+
 DELIMITER ;
