@@ -397,4 +397,98 @@ BEGIN
     END IF;
 END//
 
+-- ------------------------------------------------------------------ classifications (clsClasificacion)
+CREATE TABLE IF NOT EXISTS PTV_CLASIFICACION (
+    CSF_ID               INT AUTO_INCREMENT PRIMARY KEY,
+    TER_ID               INT NOT NULL,
+    CSF_EMP_ID           INT NOT NULL,
+    CSF_TIPO_ID          INT NOT NULL,
+    CSF_PADRE_ID         INT NOT NULL DEFAULT 0,
+    CSF_ESTADO           INT NOT NULL DEFAULT 1,
+    CSF_USUARIO_CREA     VARCHAR(50),
+    CSF_USUARIO_MODIFICA VARCHAR(50)
+)//
+
+CREATE OR REPLACE PROCEDURE prc_ptv_mantenimiento_clasificacion (
+    IN varSentencia VARCHAR(50),
+    IN intTerId     INT,
+    IN intEmpId     INT,
+    IN intTipoId    INT,
+    IN intPadreId   INT,
+    IN intEstado    INT,
+    IN varUsuario   VARCHAR(50))
+BEGIN
+    IF varSentencia = 'INSERT' THEN
+        INSERT INTO PTV_CLASIFICACION (TER_ID, CSF_EMP_ID, CSF_TIPO_ID, CSF_PADRE_ID, CSF_ESTADO, CSF_USUARIO_CREA)
+        VALUES (intTerId, intEmpId, intTipoId, intPadreId, intEstado, varUsuario);
+        SELECT LAST_INSERT_ID() AS CSF_ID;
+    ELSEIF varSentencia = 'UPDATE' THEN
+        UPDATE PTV_CLASIFICACION
+           SET CSF_PADRE_ID = intPadreId, CSF_ESTADO = intEstado, CSF_USUARIO_MODIFICA = varUsuario
+         WHERE TER_ID = intTerId AND CSF_EMP_ID = intEmpId AND CSF_TIPO_ID = intTipoId;
+    ELSEIF varSentencia IN ('SELECT', 'SELECT UNO') THEN
+        SELECT CSF_ID, TER_ID, CSF_ESTADO, CSF_TIPO_ID, CSF_PADRE_ID, CSF_EMP_ID, CSF_USUARIO_CREA, CSF_USUARIO_MODIFICA
+          FROM PTV_CLASIFICACION
+         WHERE TER_ID = intTerId AND CSF_EMP_ID = intEmpId
+           AND (varSentencia = 'SELECT' OR CSF_TIPO_ID = intTipoId)
+         ORDER BY CSF_ID;
+    END IF;
+END//
+
+-- ------------------------------------------------------------------ coverages (clsCobertura)
+-- The coverage types; nothing in the library writes them: whoever owns that list fills it.
+CREATE TABLE IF NOT EXISTS PTV_TIPO_COBERTURA (
+    TCO_ID          INT PRIMARY KEY,
+    TCO_DESCRIPCION VARCHAR(150)
+)//
+
+CREATE TABLE IF NOT EXISTS PTV_COBERTURA (
+    CBR_ID               INT AUTO_INCREMENT PRIMARY KEY,
+    TER_ID               INT NOT NULL,
+    CBR_EMP_ID           INT NOT NULL,
+    CBR_TIPO_ID          INT,
+    CBR_TIPO_COB_ID      INT,
+    CBR_PADRE_ID         INT,
+    CBR_ESTADO           INT NOT NULL DEFAULT 1,
+    CBR_DESCRIPCION      VARCHAR(250),
+    CBR_USUARIO_CREA     VARCHAR(50),
+    CBR_USUARIO_MODIFICA VARCHAR(50)
+)//
+
+CREATE OR REPLACE PROCEDURE prc_ptv_mantenimiento_cobertura (
+    IN varSentencia       VARCHAR(50),
+    IN intTerId           INT,
+    IN intEmpId           INT,
+    IN intTipoId          INT,
+    IN intTipoCoberturaId INT,
+    IN intPadreId         INT,
+    IN intEstado          INT,
+    IN varUsuario         VARCHAR(50),
+    IN varDescripcion     VARCHAR(250))
+BEGIN
+    IF varSentencia = 'INSERT' THEN
+        INSERT INTO PTV_COBERTURA (TER_ID, CBR_EMP_ID, CBR_TIPO_ID, CBR_TIPO_COB_ID, CBR_PADRE_ID, CBR_ESTADO,
+                    CBR_DESCRIPCION, CBR_USUARIO_CREA)
+        VALUES (intTerId, intEmpId, intTipoId, intTipoCoberturaId, intPadreId, intEstado, varDescripcion, varUsuario);
+        SELECT LAST_INSERT_ID() AS CBR_ID;
+    ELSEIF varSentencia = 'SELECT EXIST' THEN
+        SELECT COUNT(*) AS TOTAL
+          FROM PTV_COBERTURA
+         WHERE TER_ID = intTerId AND CBR_EMP_ID = intEmpId AND CBR_TIPO_ID = intTipoId
+           AND CBR_TIPO_COB_ID = intTipoCoberturaId;
+    ELSEIF varSentencia = 'UPDATE' THEN
+        UPDATE PTV_COBERTURA
+           SET CBR_ESTADO = intEstado, CBR_DESCRIPCION = varDescripcion, CBR_USUARIO_MODIFICA = varUsuario
+         WHERE TER_ID = intTerId AND CBR_EMP_ID = intEmpId AND CBR_TIPO_ID = intTipoId
+           AND CBR_TIPO_COB_ID = intTipoCoberturaId;
+    ELSEIF varSentencia = 'SELECT' THEN
+        SELECT c.CBR_ID, c.TER_ID, c.CBR_ESTADO, c.CBR_EMP_ID, c.CBR_TIPO_ID, c.CBR_USUARIO_CREA, c.CBR_USUARIO_MODIFICA,
+               c.CBR_DESCRIPCION, c.CBR_TIPO_COB_ID, t.TCO_DESCRIPCION AS CBR_TIPO_COB_DESC, c.CBR_PADRE_ID
+          FROM PTV_COBERTURA c
+          LEFT JOIN PTV_TIPO_COBERTURA t ON t.TCO_ID = c.CBR_TIPO_COB_ID
+         WHERE c.TER_ID = intTerId AND c.CBR_EMP_ID = intEmpId
+         ORDER BY c.CBR_ID;
+    END IF;
+END//
+
 DELIMITER ;
