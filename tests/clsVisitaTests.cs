@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Linq;
 using Datos;
 using Xunit;
 
@@ -27,6 +28,8 @@ namespace TerceroLogica.Tests
             objCambio.VTR_HORA_HASTA = "12:30";
             objCambio.VTR_USUARIO_CREA = "luis";
             Assert.Equal(1, objCambio.funUpdate(null));
+            objCambio.VTR_ID = -1;
+            Assert.Equal(0, objCambio.funUpdate(null));
 
             List<clsVisita> lstVisitas = new clsVisita { TER_ID = intTerId, VTR_EMP_ID = intEmpId }.funSelect();
             Assert.Equal(2, lstVisitas.Count);
@@ -44,6 +47,22 @@ namespace TerceroLogica.Tests
             Assert.Equal("Ruta MARTES", objLeida.VTR_DESCRIPCION);
             Assert.Equal("ana", objLeida.VTR_USUARIO_CREA);
             Assert.Equal("luis", objLeida.VTR_USUARIO_MODIFICA);
+        }
+
+        [Fact]
+        public void UnErrorDeLaBaseLlegaComoSqlExceptionYLaConexionSigueSirviendo()
+        {
+            int intTerId = clsPrueba.funNuevoId(), intEmpId = clsPrueba.funNuevoId();
+            using (SqlConnection objConexion = clsPrueba.funConexion(Constantes.BDD_PUNTO_VENTA))
+            using (SqlTransaction tran = objConexion.BeginTransaction())
+            {
+                // VTR_DIA holds at most 20 characters.
+                SqlException ex = Assert.Throws<SqlException>(() => funVisita(intTerId, intEmpId, new string('X', 30)).funInsert(tran));
+                Assert.Equal(1406, ex.Number);
+                funVisita(intTerId, intEmpId, "SABADO").funInsert(tran);
+                tran.Commit();
+            }
+            Assert.Equal("SABADO", new clsVisita { TER_ID = intTerId, VTR_EMP_ID = intEmpId }.funSelect().Single().VTR_DIA);
         }
 
         [Fact]
