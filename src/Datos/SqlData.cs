@@ -52,16 +52,24 @@ namespace Datos
 
         #region Comandos
 
-        public static object Scalar(string strBaseDatos, string strSP, SqlParameter[] arrParam)
+        /// <summary>
+        /// Ejecuta el procedimiento en una conexión propia, que se cierra al terminar.
+        /// </summary>
+        static T funEjecutar<T>(string strBaseDatos, string strSP, SqlParameter[] arrParam, Func<SqlCommand, T> funAccion)
         {
             using (SqlConnection objConexion = new SqlConnection(funCadenaConexion(strBaseDatos)))
             {
                 objConexion.Open();
                 using (SqlCommand objComando = funComando(objConexion, null, strSP, arrParam))
                 {
-                    return objComando.ExecuteScalar();
+                    return funAccion(objComando);
                 }
             }
+        }
+
+        public static object Scalar(string strBaseDatos, string strSP, SqlParameter[] arrParam)
+        {
+            return funEjecutar(strBaseDatos, strSP, arrParam, objComando => objComando.ExecuteScalar());
         }
 
         public static object Scalar(SqlTransaction tran, string strSP, SqlParameter[] arrParam)
@@ -77,14 +85,7 @@ namespace Datos
         /// </summary>
         public static int NonQuery(string strBaseDatos, string strSP, SqlParameter[] arrParam)
         {
-            using (SqlConnection objConexion = new SqlConnection(funCadenaConexion(strBaseDatos)))
-            {
-                objConexion.Open();
-                using (SqlCommand objComando = funComando(objConexion, null, strSP, arrParam))
-                {
-                    return objComando.ExecuteNonQuery();
-                }
-            }
+            return funEjecutar(strBaseDatos, strSP, arrParam, objComando => objComando.ExecuteNonQuery());
         }
 
         public static int NonQuery(SqlTransaction tran, string strSP, SqlParameter[] arrParam)
