@@ -14,7 +14,6 @@ namespace SqlServerSustituto
     {
         #region Constantes
 
-        public const byte PAQ_LOTE_SQL = 0x01;
         public const byte PAQ_RESPUESTA = 0x04;
         public const byte PAQ_RPC = 0x03;
         public const byte PAQ_ATENCION = 0x06;
@@ -44,7 +43,7 @@ namespace SqlServerSustituto
         const byte TIPO_NVARCHAR = 0xE7;
 
         /// <summary>Intercalación de estilo SQL (Latin1_General, sort id 0x34).</summary>
-        public static readonly byte[] arrIntercalacion = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+        static readonly byte[] arrIntercalacion = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
 
         #endregion
 
@@ -270,7 +269,7 @@ namespace SqlServerSustituto
             return 0;
         }
 
-        public static decimal funPotencia(int intEscala)
+        static decimal funPotencia(int intEscala)
         {
             decimal decPotencia = 1;
             for (int i = 0; i < intEscala; i++) decPotencia *= 10;
