@@ -40,8 +40,7 @@ namespace TerceroLogica
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intTipoId", CSF_TIPO_ID);
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intPadreId", CSF_PADRE_ID);
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intEstado", CSF_ESTADO);
-            // The creating user is sent as @varUsuario; CSF_USUARIO_MODIFICA is never sent by any
-            // method here.
+            // The creating user is sent as @varUsuario; the update sends CSF_USUARIO_MODIFICA.
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@varUsuario", CSF_USUARIO_CREA);
             if (tran == null)
                 intId = Convert.ToInt32(SqlData.Scalar(Constantes.BDD_PUNTO_VENTA, strSP, arrParam));
@@ -68,8 +67,8 @@ namespace TerceroLogica
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intTerId", TER_ID);
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intEmpId", CSF_EMP_ID);
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intEstado", CSF_ESTADO);
-            // The update also passes CSF_USUARIO_CREA as the acting user.
-            intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@varUsuario", CSF_USUARIO_CREA);
+            // The update passes CSF_USUARIO_MODIFICA as the acting user.
+            intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@varUsuario", CSF_USUARIO_MODIFICA);
 
             if (tran == null)
                 intId = Convert.ToInt32(SqlData.NonQuery(Constantes.BDD_PUNTO_VENTA, strSP, arrParam));

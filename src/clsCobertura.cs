@@ -101,7 +101,7 @@ namespace TerceroLogica
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intTipoId", CBR_TIPO_ID);
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intEmpId", CBR_EMP_ID);
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intEstado", CBR_ESTADO);
-            intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@varUsuario", CBR_USUARIO_CREA);
+            intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@varUsuario", CBR_USUARIO_MODIFICA);
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@varDescripcion", CBR_DESCRIPCION);
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intTipoCoberturaId", CBR_TIPO_COB_ID);
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intTerId", TER_ID);

@@ -106,9 +106,8 @@ namespace TerceroLogica
             index++; lSqlParameters[index] = new SqlParameter("@varDia", VTR_DIA);
             index++; lSqlParameters[index] = new SqlParameter("@varHoraDesde", VTR_HORA_DESDE);
             index++; lSqlParameters[index] = new SqlParameter("@varHoraHasta", VTR_HORA_HASTA);
-            // The same @varUsuario parameter is fed from VTR_USUARIO_CREA here too, so that
-            // property must hold the acting user before an update.
-            index++; lSqlParameters[index] = new SqlParameter("@varUsuario", VTR_USUARIO_CREA);
+            // @varUsuario carries the modifying user on update.
+            index++; lSqlParameters[index] = new SqlParameter("@varUsuario", VTR_USUARIO_MODIFICA);
             index++; lSqlParameters[index] = new SqlParameter("@varDescripcion", VTR_DESCRIPCION);
 
             if (tran == null)

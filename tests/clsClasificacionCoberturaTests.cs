@@ -22,7 +22,7 @@ namespace TerceroLogica.Tests
             Assert.Equal(0, new clsClasificacion { TER_ID = intTerId, CSF_EMP_ID = intEmpId, CSF_TIPO_ID = 30 }.funSelectUno().CSF_ID);
 
             Assert.Equal(1, new clsClasificacion { TER_ID = intTerId, CSF_EMP_ID = intEmpId, CSF_TIPO_ID = 20, CSF_PADRE_ID = 7,
-                                                   CSF_ESTADO = 0, CSF_USUARIO_CREA = "luis" }.funUpdate(null));
+                                                   CSF_ESTADO = 0, CSF_USUARIO_MODIFICA = "luis" }.funUpdate(null));
             clsClasificacion objLeida = objConsulta.funSelectUno();
             Assert.Equal(intTerId, objLeida.TER_ID);
             Assert.Equal(intEmpId, objLeida.CSF_EMP_ID);
@@ -58,7 +58,7 @@ namespace TerceroLogica.Tests
 
             objNorte.CBR_DESCRIPCION = "Norte y centro";
             objNorte.CBR_ESTADO = 0;
-            objNorte.CBR_USUARIO_CREA = "luis";
+            objNorte.CBR_USUARIO_MODIFICA = "luis";
             Assert.Equal(1, objNorte.funUpdate(null));
             clsCobertura objLeida = objNorte.funSelect()[0];
             Assert.Equal("Norte y centro", objLeida.CBR_DESCRIPCION);

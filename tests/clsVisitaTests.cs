@@ -26,7 +26,7 @@ namespace TerceroLogica.Tests
             clsVisita objCambio = funVisita(intTerId, intEmpId, "MARTES");
             objCambio.VTR_ID = intJueves;
             objCambio.VTR_HORA_HASTA = "12:30";
-            objCambio.VTR_USUARIO_CREA = "luis";
+            objCambio.VTR_USUARIO_MODIFICA = "luis";
             Assert.Equal(1, objCambio.funUpdate(null));
             objCambio.VTR_ID = -1;
             Assert.Equal(0, objCambio.funUpdate(null));
