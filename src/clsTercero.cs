@@ -615,8 +615,7 @@ namespace TerceroLogica
                 objTercero.TER_TELEFONO = sdrReader["TER_TELEFONO"] != DBNull.Value ? Convert.ToString(sdrReader["TER_TELEFONO"]) : "";
                 objTercero.TER_CELULAR = sdrReader["TER_CELULAR"] != DBNull.Value ? Convert.ToString(sdrReader["TER_CELULAR"]) : "";
                 objTercero.TER_CORREO = sdrReader["TER_CORREO"] != DBNull.Value ? Convert.ToString(sdrReader["TER_CORREO"]) : "";
-                // There is no DBNull check here: a null value throws and ends the mapping at this
-                // field.
+                // There is no DBNull check here: a null value throws to the caller.
                 objTercero.TER_CONTRIBUYENTE_ESPECIAL = Convert.ToInt32(sdrReader["TER_CONTRIBUYENTE_ESPECIAL"]);
                 objTercero.TER_TIPO_CLIENTE = sdrReader["TER_TIPO_CLIENTE"] != DBNull.Value ? Convert.ToString(sdrReader["TER_TIPO_CLIENTE"]) : "";                
                 // A null status maps to 0, so a stored null looks the same as a stored 0.
@@ -626,6 +625,7 @@ namespace TerceroLogica
             }
             catch (Exception)
             {
+                throw;
             }
             return objTercero;
         }//funMakeDatosBasicos
