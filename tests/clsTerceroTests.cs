@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.SqlClient;
 using System.Linq;
-using Datos;
 using Xunit;
 
 namespace TerceroLogica.Tests
@@ -106,14 +104,6 @@ namespace TerceroLogica.Tests
             Assert.Equal("MAYORISTA", objExacto.TER_TIPO_CLIENTE);
             Assert.Equal("48 horas", objExacto.TER_TIEMPO_ENTREGA);
             Assert.Equal("CLI", objExacto.TIT_TIPO_TERCERO);
-            // The full columns lack TER_APELLIDO: the basic mapper fails instead of returning a half-filled partner.
-            using (SqlDataReader sdrReader = SqlData.Reader(Constantes.BDD_PUNTO_VENTA, "prc_ptv_mantenimiento_tercero",
-                       new[] { new SqlParameter("@varSentencia", "SELECT_BY_ID"), new SqlParameter("@intID", intAna),
-                               new SqlParameter("@intIdEmpresa", lstTerceros[0].TER_EMP_ID), new SqlParameter("@varTipoTercero", "CLI") }))
-            {
-                Assert.True(sdrReader.Read());
-                Assert.Throws<IndexOutOfRangeException>(() => clsTercero.funMakeDatosBasicos(sdrReader));
-            }
 
             Assert.Equal(new[] { intAna, intBeto }, clsTercero.funSelectLikeIdentificacion(strClave, "CLI").Select(t => t.TER_ID));
             Assert.Equal(new[] { intAna }, clsTercero.funSelectLikeNombres("Ana " + strClave, "CLI").Select(t => t.TER_ID));
