@@ -132,7 +132,7 @@ namespace TerceroLogica
           ******************************************/
         public List<clsVisita> funSelect()
         {
-            List<clsVisita> listaTipoTercero = new List<clsVisita>();
+            List<clsVisita> listaVisita = new List<clsVisita>();
 
             SqlParameter[] lSqlParameters = new SqlParameter[4];
             int index = -1;
@@ -145,11 +145,11 @@ namespace TerceroLogica
                 while (sdrReader.Read())
                 {
 
-                    clsVisita visitas = funMake(sdrReader);
-                    listaTipoTercero.Add(visitas);
+                    clsVisita visita = funMake(sdrReader);
+                    listaVisita.Add(visita);
                 }
             }
-            return listaTipoTercero;
+            return listaVisita;
         }
 
     
