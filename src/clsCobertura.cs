@@ -94,7 +94,7 @@ namespace TerceroLogica
         /// </summary>
         public int funUpdate(SqlTransaction tran)
         {
-            int intId = 0;
+            int intFilasAfectadas = 0;
             SqlParameter[] arrParam = new SqlParameter[8];
             int intCont = -1;
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@varSentencia", "UPDATE");
@@ -107,11 +107,11 @@ namespace TerceroLogica
             intCont = intCont + 1; arrParam[intCont] = new SqlParameter("@intTerId", TER_ID);
 
             if (tran == null)
-                intId = Convert.ToInt32(SqlData.NonQuery(Constantes.BDD_PUNTO_VENTA, strSP, arrParam));
+                intFilasAfectadas = Convert.ToInt32(SqlData.NonQuery(Constantes.BDD_PUNTO_VENTA, strSP, arrParam));
             else
-                intId = Convert.ToInt32(SqlData.NonQuery(tran, strSP, arrParam));
+                intFilasAfectadas = Convert.ToInt32(SqlData.NonQuery(tran, strSP, arrParam));
 
-            return intId;
+            return intFilasAfectadas;
         }
         #endregion
 
